@@ -52,7 +52,7 @@ namespace MUGPDAImageImportUIDSVII
 		/// Base path without extension in the assembly's folder. ".bmp", the converted type's
 		/// extension and ".cmp" are appended to it.
 		/// </summary>
-		private string m_sFileName = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\MUGPDAImage";
+		private string m_sFileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "MUGPDAImage");
 
 		MUGPDADisplayStatus.clsMUGPDADisplayStatus m_oMUGPDADisplayStatus = new MUGPDADisplayStatus.clsMUGPDADisplayStatus();
 
@@ -683,9 +683,7 @@ namespace MUGPDAImageImportUIDSVII
 
 		private void frmImageImport_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// Passes null, so DoKeyDown returns at once. Function keys act only through the
-			// buttons' KeyDown handlers.
-			DoKeyDown(sender, null);
+			DoKeyDown(sender, e);
 		}
 
 		private void btnAction_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
