@@ -33,8 +33,8 @@ namespace MUGPDACommXML
 		{
 			try
 			{
-				StringBuilder oDocument = new StringBuilder();
-				using (XmlWriter oWriter = XmlWriter.Create(oDocument))
+				MemoryStream oDocument = new MemoryStream();
+				using (XmlWriter oWriter = XmlWriter.Create(oDocument, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
 				{
 					oWriter.WriteStartElement("MUGPDARequest");
 					oWriter.WriteAttributeString("Command", "SaveImage");
@@ -58,7 +58,7 @@ namespace MUGPDACommXML
 					oWriter.WriteElementString("Image", Convert.ToBase64String(oImage));
 					oWriter.WriteEndElement();
 				}
-				byte[] oBody = Encoding.UTF8.GetBytes(oDocument.ToString());
+				byte[] oBody = oDocument.ToArray();
 
 				HttpWebRequest oRequest = (HttpWebRequest)WebRequest.Create(CommURL);
 				oRequest.Method = "POST";
