@@ -28,6 +28,7 @@ namespace MUGPDAImageImportUIDSVII.Tests
 		{
 			bool bResult = false;
 			Exception oFailure = null;
+			Form oOpenForm = null;
 			Thread oThread = new Thread(() =>
 			{
 				int iStep = 0;
@@ -41,7 +42,7 @@ namespace MUGPDAImageImportUIDSVII.Tests
 						oBox.Close();
 						return;
 					}
-					Form oForm = Application.OpenForms.OfType<frmImageImport>().FirstOrDefault();
+					Form oForm = oOpenForm = Application.OpenForms.OfType<frmImageImport>().FirstOrDefault();
 					// The designer's "F1 Capture" is replaced once DisplayInit has the camera up.
 					if (oForm == null || oForm.Controls["btnAction"].Text == "F1 Capture" || bBusy || iStep >= aSteps.Length) return;
 					// Run outside the tick: a message box that the step opens must not hold up the
@@ -61,7 +62,13 @@ namespace MUGPDAImageImportUIDSVII.Tests
 			});
 			oThread.SetApartmentState(ApartmentState.STA);
 			oThread.Start();
-			Assert.True(oThread.Join(60000), "Display() did not return");
+			if (!oThread.Join(30000))
+			{
+				// Close the stuck form, so that the tests after this one get the screen.
+				oOpenForm?.BeginInvoke((Action)oOpenForm.Close);
+				oThread.Join(5000);
+				Assert.True(false, "Display() did not return");
+			}
 			if (oFailure != null) throw oFailure;
 			return bResult;
 		}
