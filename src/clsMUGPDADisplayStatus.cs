@@ -10,7 +10,8 @@ namespace MUGPDADisplayStatus
 	public class clsMUGPDADisplayStatus
 	{
 		private Form m_oForm;
-		private Label m_oLabel;
+		private Label m_oTitle;
+		private Label m_oMessage;
 
 		/// <summary>
 		/// Shows the title and message, painted at once, since the caller keeps the UI thread
@@ -21,20 +22,28 @@ namespace MUGPDADisplayStatus
 			if (m_oForm == null || m_oForm.IsDisposed)
 			{
 				m_oForm = new Form();
-				m_oForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+				m_oForm.FormBorderStyle = FormBorderStyle.FixedSingle;
 				m_oForm.ControlBox = false;
 				m_oForm.ShowInTaskbar = false;
 				m_oForm.StartPosition = FormStartPosition.CenterScreen;
 				m_oForm.ClientSize = new Size(200, 60);
-				m_oLabel = new Label();
-				m_oLabel.Dock = DockStyle.Fill;
-				m_oLabel.TextAlign = ContentAlignment.MiddleCenter;
-				m_oForm.Controls.Add(m_oLabel);
+				m_oMessage = new Label();
+				m_oMessage.Dock = DockStyle.Fill;
+				m_oMessage.TextAlign = ContentAlignment.MiddleCenter;
+				m_oTitle = new Label();
+				m_oTitle.Dock = DockStyle.Top;
+				m_oTitle.TextAlign = ContentAlignment.MiddleCenter;
+				m_oTitle.Font = new Font(m_oTitle.Font, FontStyle.Bold);
+				m_oForm.Controls.Add(m_oMessage);
+				m_oForm.Controls.Add(m_oTitle);
 			}
-			m_oForm.Text = sTitle;
-			m_oLabel.Text = sMessage;
+			m_oTitle.Text = sTitle;
+			m_oMessage.Text = sMessage;
 			m_oForm.Show();
 			m_oForm.BringToFront();
+			// The window is mapped and painted by the message loop, which the caller does not
+			// reach again until its work is done.
+			Application.DoEvents();
 			m_oForm.Refresh();
 		}
 
