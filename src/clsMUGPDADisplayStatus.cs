@@ -9,6 +9,17 @@ namespace MUGPDADisplayStatus
 	/// </summary>
 	public class clsMUGPDADisplayStatus
 	{
+		/// <summary>
+		/// Shown without taking the focus from the busy form, whose keys must still work after.
+		/// </summary>
+		private class frmStatus : Form
+		{
+			protected override bool ShowWithoutActivation
+			{
+				get { return true; }
+			}
+		}
+
 		private Form m_oForm;
 		private Label m_oTitle;
 		private Label m_oMessage;
@@ -21,7 +32,7 @@ namespace MUGPDADisplayStatus
 		{
 			if (m_oForm == null || m_oForm.IsDisposed)
 			{
-				m_oForm = new Form();
+				m_oForm = new frmStatus();
 				m_oForm.FormBorderStyle = FormBorderStyle.FixedSingle;
 				m_oForm.ControlBox = false;
 				m_oForm.ShowInTaskbar = false;
