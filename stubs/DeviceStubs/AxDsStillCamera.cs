@@ -132,7 +132,7 @@ namespace AxDATASTRIPSTILLCAMERALib
 		/// </summary>
 		public override void Refresh()
 		{
-			if (m_oFrame != null) Show(new Bitmap(m_oFrame));
+			if (m_oFrame != null) ShowImage(new Bitmap(m_oFrame));
 			base.Refresh();
 		}
 
@@ -170,7 +170,7 @@ namespace AxDATASTRIPSTILLCAMERALib
 			{
 				using (MemoryStream oStream = new MemoryStream(File.ReadAllBytes(sFileName)))
 				{
-					Show(new Bitmap(oStream));
+					ShowImage(new Bitmap(oStream));
 				}
 				base.Refresh();
 				Command(true);
@@ -192,7 +192,7 @@ namespace AxDATASTRIPSTILLCAMERALib
 			if (disposing)
 			{
 				FreeImageMemory(0);
-				Show(null);
+				ShowImage(null);
 			}
 			base.Dispose(disposing);
 		}
@@ -203,7 +203,7 @@ namespace AxDATASTRIPSTILLCAMERALib
 			return bDone ? 1 : 0;
 		}
 
-		private void Show(Bitmap oImage)
+		private void ShowImage(Bitmap oImage)
 		{
 			if (m_oScreen != null) m_oScreen.Dispose();
 			m_oScreen = oImage;
