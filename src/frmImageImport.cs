@@ -257,6 +257,7 @@ namespace MUGPDAImageImportUIDSVII
 				m_oHardwareCamera.CaptureFormat = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureFormat)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureFormat.DS_HCAM_CAPTURE_FORMAT_BITMAP;
 				m_oHardwareCamera.RotateImage = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdRotateImage)AxDATASTRIPSTILLCAMERALib.DsHcamCmdRotateImage.DS_HCAM_ROTATEIMAGE_NORMAL;
 				m_bCameraInited = true;
+				m_bCancelled = false;
 				return 0;
 			}
 			catch(Exception oError )
@@ -272,7 +273,7 @@ namespace MUGPDAImageImportUIDSVII
 			try
 			{
 				// Set on every teardown. After it, DoAction never captures, only restarts the
-				// preview.
+				// preview, until InitCamera brings the camera up again.
 				m_bCancelled = true;
 				if (m_bCameraInited) 
 				{
@@ -283,9 +284,9 @@ namespace MUGPDAImageImportUIDSVII
 					}
 					m_oHardwareCamera.DeInitialize();
 					m_oHardwareCamera.PowerOff();
+					Controls.Remove(m_oHardwareCamera);
 					m_oHardwareCamera.Dispose();
 					m_oHardwareCamera = null;
-					Controls.Remove(m_oHardwareCamera);
 					m_bCameraInited = false;
 				}
 				return 0;

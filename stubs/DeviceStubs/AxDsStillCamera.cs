@@ -28,6 +28,7 @@ namespace AxDATASTRIPSTILLCAMERALib
 		private int m_iFrame = 0;
 		private Bitmap m_oFrame;
 		private Bitmap m_oScreen;
+		private bool m_bInitializeCalled = false;
 
 		public short CurrentCamera { get; set; }
 		public short PreviewFormat { get; set; }
@@ -56,8 +57,15 @@ namespace AxDATASTRIPSTILLCAMERALib
 			m_iLastCmdStatus = 0;
 		}
 
+		/// <summary>
+		/// With the environment variable DSCAMERA_SLOW_START set, the first call throws, as a
+		/// camera that is not yet ready does.
+		/// </summary>
 		public int Initialize()
 		{
+			bool bFirst = !m_bInitializeCalled;
+			m_bInitializeCalled = true;
+			if (bFirst && Environment.GetEnvironmentVariable("DSCAMERA_SLOW_START") != null) throw new InvalidOperationException("The camera is not ready.");
 			if (m_eState == DsHcamCmdState.DS_HCAM_POWERED_OFF) return Command(false);
 			if (m_eState == DsHcamCmdState.DS_HCAM_POWERED_ON) m_eState = DsHcamCmdState.DS_HCAM_INITIALIZED;
 			return Command(true);

@@ -153,6 +153,17 @@ namespace MUGPDAImageImportUIDSVII.Tests
 			oImportUI.Compress = true;
 			Assert.True(Display(oImportUI, new List<string>(), Click("btnAction"), Click("btnOK")));
 			Assert.Equal(File.ReadAllBytes(s_sImageBase + ".tif.cmp"), oImportUI.ImageByteArray);
+
+			// A camera whose first start-up fails is started again, and still freezes.
+			Environment.SetEnvironmentVariable("DSCAMERA_SLOW_START", "1");
+			try
+			{
+				Assert.True(Display(oImportUI, new List<string>(), Click("btnAction"), Click("btnOK"), Click("btnCancel")));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DSCAMERA_SLOW_START", null);
+			}
 		}
 
 		[Fact]
