@@ -236,7 +236,7 @@ namespace MUGPDAImageImportUIDSVII
 		{
 			try
 			{
-				m_oHardwareCamera.CurrentCamera = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdCamera)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCamera.DS_HCAM_CAMERA_EXT;
+				m_oHardwareCamera.CurrentCamera = (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCamera.DS_HCAM_CAMERA_EXT;
 				m_oHardwareCamera.PowerOn();
 				int iResult = 0;
 				int i = 0;
@@ -249,13 +249,13 @@ namespace MUGPDAImageImportUIDSVII
 					i++;
 				}
 				while ((iResult == 0)&&(i<50));
-				m_oHardwareCamera.PreviewFormat = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdPixelsPerLine)AxDATASTRIPSTILLCAMERALib.DsHcamCmdPixelsPerLine.DS_HCAM_PREVIEW_FORMAT_UNPACKED_PLANES;
-				m_oHardwareCamera.PreviewSize = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdPreviewSize)AxDATASTRIPSTILLCAMERALib.DsHcamCmdPreviewSize.DS_HCAM_PREVIEW_SIZE_QVGA;
+				m_oHardwareCamera.PreviewFormat = (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdPixelsPerLine.DS_HCAM_PREVIEW_FORMAT_UNPACKED_PLANES;
+				m_oHardwareCamera.PreviewSize = (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdPreviewSize.DS_HCAM_PREVIEW_SIZE_QVGA;
 				// The preview is held as portrait, 320 high by 240 wide. TimerPreview_Tick sizes
 				// its frame buffer from these two values.
 				m_iPreviewHeight = 320; m_iPreviewWidth = 240;
-				m_oHardwareCamera.CaptureFormat = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureFormat)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureFormat.DS_HCAM_CAPTURE_FORMAT_BITMAP;
-				m_oHardwareCamera.RotateImage = (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdRotateImage)AxDATASTRIPSTILLCAMERALib.DsHcamCmdRotateImage.DS_HCAM_ROTATEIMAGE_NORMAL;
+				m_oHardwareCamera.CaptureFormat = (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureFormat.DS_HCAM_CAPTURE_FORMAT_BITMAP;
+				m_oHardwareCamera.RotateImage = (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdRotateImage.DS_HCAM_ROTATEIMAGE_NORMAL;
 				m_bCameraInited = true;
 				m_bCancelled = false;
 				return 0;
@@ -306,7 +306,7 @@ namespace MUGPDAImageImportUIDSVII
 			{
 				// Starts only from the initialized state. In any other state it returns 0 without
 				// starting, so callers see success.
-				if (m_oHardwareCamera.GetCamStateStatus() == (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdState)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_INITIALIZED) 
+				if (m_oHardwareCamera.GetCamStateStatus() == (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_INITIALIZED) 
 				{
 					int iResult = 0;
 					int i = 0;
@@ -347,7 +347,7 @@ namespace MUGPDAImageImportUIDSVII
 				// The frame timer is stopped before the camera leaves preview, so no tick grabs a
 				// frame while the preview stops.
 				TimerPreview.Enabled = false;
-				if (m_oHardwareCamera.GetCamStateStatus() == (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdState)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_PREVIEW) 
+				if (m_oHardwareCamera.GetCamStateStatus() == (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_PREVIEW) 
 				{
 					int iResult = 0;
 					int i = 0;
@@ -390,7 +390,7 @@ namespace MUGPDAImageImportUIDSVII
 			{
 				// The button toggles. While previewing, it freezes a still; otherwise it starts
 				// the live preview and disables OK until a new still exists.
-				if (m_oHardwareCamera.GetCamStateStatus() == (short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdState)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_PREVIEW &&!m_bCancelled) 
+				if (m_oHardwareCamera.GetCamStateStatus() == (short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdState.DS_HCAM_PREVIEW &&!m_bCancelled) 
 				{
 					int iRetVal = CaptureImage();
 					if (iRetVal!=0) 
@@ -580,7 +580,7 @@ namespace MUGPDAImageImportUIDSVII
 				if (m_bReturnImageByteArrayToCaller) 
 				{
 					sCurrentAction = "set mByte";
-					m_oImageByteArray = (byte[])mByte;
+					m_oImageByteArray = mByte;
 				}
 				else 
 				{
@@ -776,35 +776,35 @@ namespace MUGPDAImageImportUIDSVII
 			switch (oItem.Text) 
 			{
 				case "Off":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF;
 					break;
 				case "Auto":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_AUTO;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_AUTO;
 					break;
 				case "25%":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
-					iFlashIntensity=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I25;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
+					iFlashIntensity=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I25;
 					break;
 				case "50%":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
-					iFlashIntensity=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I50;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
+					iFlashIntensity=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I50;
 					break;
 				case "75%":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
-					iFlashIntensity=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I75;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
+					iFlashIntensity=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I75;
 					break;
 				case "100%":
-					iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
-					iFlashIntensity=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I100;
+					iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_FLAT;
+					iFlashIntensity=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlash.DS_HCAM_FLASH_I100;
 					break;
 			}
 			// A flash mode other than Off on a camera without a flash falls back to Off. The Off
 			// item is checked in place of the chosen one, so the menu matches what the camera
 			// gets.
-			if ((iFlashMode!=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF)&&(m_oHardwareCamera.FlashPresent==(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashPresent)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashPresent.DS_HCAM_FLASH_NOT_PRESENT)) 
+			if ((iFlashMode!=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF)&&(m_oHardwareCamera.FlashPresent==(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashPresent.DS_HCAM_FLASH_NOT_PRESENT)) 
 			{
 				MessageBox.Show("Flash is not present.",this.Text,MessageBoxButtons.OK,MessageBoxIcon.None,MessageBoxDefaultButton.Button1);
-				iFlashMode=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF;
+				iFlashMode=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdFlashMode.DS_HCAM_FLASH_OFF;
 				oItem.Checked=false;
 				mnuSettingsFlashOff.Checked=true;
 			}
@@ -847,12 +847,12 @@ namespace MUGPDAImageImportUIDSVII
 				case "640x480":
 					m_iCaptureHeight = 640;
 					m_iCaptureWidth = 480;
-					iCaptureSize=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize.DS_HCAM_CAPTURE_SIZE_VGA;
+					iCaptureSize=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize.DS_HCAM_CAPTURE_SIZE_VGA;
 					break;
 				case "1280x1024":
 					m_iCaptureHeight = 1280;
 					m_iCaptureWidth = 1024;
-					iCaptureSize=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize.DS_HCAM_CAPTURE_SIZE_SXGA;
+					iCaptureSize=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdCaptureSize.DS_HCAM_CAPTURE_SIZE_SXGA;
 					break;
 			}
 			// Fits the preview to the capture aspect ratio inside the area from PlaceControls.
@@ -920,10 +920,10 @@ namespace MUGPDAImageImportUIDSVII
 			{
 				// "50%" switches digital zoom off and "100%" switches it on.
 				case "50%":
-					iDigitalZoom=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom)AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom.DS_HCAM_DIGITAL_ZOOM_OFF;
+					iDigitalZoom=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom.DS_HCAM_DIGITAL_ZOOM_OFF;
 					break;
 				case "100%":
-					iDigitalZoom=(short)(AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom)AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom.DS_HCAM_DIGITAL_ZOOM_ON;
+					iDigitalZoom=(short)AxDATASTRIPSTILLCAMERALib.DsHcamCmdDigitalZoom.DS_HCAM_DIGITAL_ZOOM_ON;
 					break;
 			}
 
