@@ -166,17 +166,17 @@ namespace MUGPDAImageImportUIDSVII
 		private void PlaceControls()
 		{
 			//Place all needed controls
-			long iScreenWidth,iScreenHeight,iCaptionHeight,iMenuWidth;
+			long iScreenWidth,iScreenHeight,iCaptionHeight,iBorderWidth;
 			iScreenWidth = ClientSize.Width;
 			iScreenHeight = ClientSize.Height;
 			iCaptionHeight = Height - iScreenHeight;
-			iMenuWidth = Width - iScreenWidth;
+			iBorderWidth = Width - iScreenWidth;
 			try
 			{
 				// The camera area starts below the caption and right of any left border. Both are
 				// measured as outer size minus client size.
 				m_iMinCameraTop = (int)(iCaptionHeight+6);
-				m_iMinCameraLeft = (int)(iMenuWidth+3);
+				m_iMinCameraLeft = (int)(iBorderWidth+3);
 				// Uses the camera's designer Left, before it is moved on the next lines.
 				m_iMaxCameraWidth = (int)(iScreenWidth - m_oHardwareCamera.Left - 4);
 				m_oHardwareCamera.Top = m_iMinCameraTop;
